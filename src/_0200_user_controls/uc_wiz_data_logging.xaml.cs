@@ -43,6 +43,7 @@ namespace prinoRo._0200_user_controls
             led_next_blink = DateTime.Now;
             // Starts polling at construction, before recording is set.
             blink_thread = new System.Threading.Thread(led_blink);
+            blink_thread.IsBackground = true;
             blink_thread.Start();
         }
 
