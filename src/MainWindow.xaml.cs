@@ -427,20 +427,22 @@ namespace prinoRo
             }
         }
 
-        private void ct_uc_data_logging_button_y_expand_clicked()
+        private void scale_y_axis(double factor)
         {
             chart chart = ct_uc_data_logging.ct_chart_big.ct_chart;
-            chart.y_axis.max_value *= 2;
+            chart.y_axis.max_value *= factor;
             ct_uc_data_logging.ct_chart_big.ct_tb_y_option.Text = "max " + chart.y_axis.max_value;
             draw();
         }
 
+        private void ct_uc_data_logging_button_y_expand_clicked()
+        {
+            scale_y_axis(2);
+        }
+
         private void ct_uc_data_logging_button_y_shrink_clicked()
         {
-            chart chart = ct_uc_data_logging.ct_chart_big.ct_chart;
-            chart.y_axis.max_value /= 2;
-            ct_uc_data_logging.ct_chart_big.ct_tb_y_option.Text = "max " + chart.y_axis.max_value;
-            draw();
+            scale_y_axis(0.5);
         }
 
         private void ct_uc_data_logging_button_x_expand_clicked()
