@@ -50,6 +50,7 @@ namespace prinoRo
             chart.x_axis.title_count_mode = "Datasets";
             chart.x_axis.unit_count_mode = "n";
             chart.x_axis.title_time_mode = "Time [hh:mm:ss]";
+            chart.x_axis.time_span = TimeSpan.FromMinutes(2);
             ct_uc_data_logging.ct_chart_big.ct_tb_connect_press_title.Text = "Pressure";
             show_page(0);
         }
@@ -128,6 +129,7 @@ namespace prinoRo
                 element.IsChecked = element.index == (int)index;
             }
             Settings.Default.last_port_name = v_port_names[(int)index];
+            v_searched = false;
         }
 
         /// <summary>
