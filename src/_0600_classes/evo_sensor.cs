@@ -288,8 +288,6 @@ namespace prinoRo._0600_classes
     {
         public int com_return_value { set; get; }
 
-        private BitArray _state_bits;
-
         public state()
         {
             state_native = 0;
@@ -311,9 +309,24 @@ namespace prinoRo._0600_classes
             }
             set
             {
-                // The value assigned here is stored separately and is never read back by the
-                // getter.
-                _state_bits = value;
+                // Bits 0 to 15 are stored in state_native; bits missing from a shorter array are
+                // cleared.
+                for (int i = 0; i < 16; i++)
+                {
+                    set_state_bit(i, i < value.Length && value[i]);
+                }
+            }
+        }
+
+        private void set_state_bit(int index, bool value)
+        {
+            if (value)
+            {
+                state_native = (UInt16)(state_native | (1 << index));
+            }
+            else
+            {
+                state_native = (UInt16)(state_native & ~(1 << index));
             }
         }
 
@@ -331,10 +344,7 @@ namespace prinoRo._0600_classes
             }
             set
             {
-                // This writes only to the separate BitArray, so it does not change state_native or
-                // what the getter returns. That BitArray is null unless state_bits was assigned
-                // first.
-                _state_bits[0] = value;
+                set_state_bit(0, value);
             }
         }
 
@@ -349,7 +359,7 @@ namespace prinoRo._0600_classes
             }
             set
             {
-                _state_bits[1] = value;
+                set_state_bit(1, value);
 
             }
         }
@@ -365,7 +375,7 @@ namespace prinoRo._0600_classes
             }
             set
             {
-                _state_bits[2] = value;
+                set_state_bit(2, value);
             }
         }
 
@@ -380,7 +390,7 @@ namespace prinoRo._0600_classes
             }
             set
             {
-                _state_bits[3] = value;
+                set_state_bit(3, value);
             }
         }
 
@@ -395,7 +405,7 @@ namespace prinoRo._0600_classes
             }
             set
             {
-                _state_bits[4] = value;
+                set_state_bit(4, value);
             }
         }
 
@@ -410,7 +420,7 @@ namespace prinoRo._0600_classes
             }
             set
             {
-                _state_bits[5] = value;
+                set_state_bit(5, value);
             }
         }
 
@@ -425,7 +435,7 @@ namespace prinoRo._0600_classes
             }
             set
             {
-                _state_bits[6] = value;
+                set_state_bit(6, value);
 
             }
         }
@@ -441,7 +451,7 @@ namespace prinoRo._0600_classes
             }
             set
             {
-                _state_bits[7] = value;
+                set_state_bit(7, value);
             }
         }
 
@@ -456,7 +466,7 @@ namespace prinoRo._0600_classes
             }
             set
             {
-                _state_bits[8] = value;
+                set_state_bit(8, value);
             }
         }
 
@@ -471,7 +481,7 @@ namespace prinoRo._0600_classes
             }
             set
             {
-                _state_bits[9] = value;
+                set_state_bit(9, value);
             }
         }
 
@@ -486,7 +496,7 @@ namespace prinoRo._0600_classes
             }
             set
             {
-                _state_bits[10] = value;
+                set_state_bit(10, value);
             }
         }
 
@@ -499,7 +509,7 @@ namespace prinoRo._0600_classes
             }
             set
             {
-                _state_bits[11] = value;
+                set_state_bit(11, value);
             }
         }
 
@@ -512,7 +522,7 @@ namespace prinoRo._0600_classes
             }
             set
             {
-                _state_bits[12] = value;
+                set_state_bit(12, value);
             }
         }
 
@@ -525,7 +535,7 @@ namespace prinoRo._0600_classes
             }
             set
             {
-                _state_bits[13] = value;
+                set_state_bit(13, value);
             }
         }
 
@@ -538,7 +548,7 @@ namespace prinoRo._0600_classes
             }
             set
             {
-                _state_bits[14] = value;
+                set_state_bit(14, value);
             }
         }
 
@@ -551,7 +561,7 @@ namespace prinoRo._0600_classes
             }
             set
             {
-                _state_bits[15] = value;
+                set_state_bit(15, value);
             }
         }
     }

@@ -117,6 +117,21 @@ namespace prinoRo.Tests
         }
 
         [Fact]
+        public void state_flag_setters_change_state_native()
+        {
+            state state = new state();
+            state.state_03_alarm_flag = true;
+            state.state_15_reserved = true;
+            state.state_00_test_flag = false;
+
+            Assert.Equal(0x8008, state.state_native);
+            Assert.True(state.state_03_alarm_flag);
+
+            state.state_03_alarm_flag = false;
+            Assert.Equal(0x8000, state.state_native);
+        }
+
+        [Fact]
         public void monitor_data_averages_by_fours_and_performance_picks_the_coarsest_level_with_enough_entries()
         {
             monitor_data data = new monitor_data();
