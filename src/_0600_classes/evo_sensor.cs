@@ -591,16 +591,15 @@ namespace prinoRo._0600_classes
         }
 
         /// <summary>
-        /// Despite the names, these lists hold means of 4, 16, 64 and so on raw samples, not
-        /// medians. They are private and filled only by add_sensor_conc, so adding to sensor_conc
-        /// directly skips the averaging.
+        /// These lists hold means of 4, 16, 64 and so on raw samples. They are private and filled
+        /// only by add_sensor_conc, so adding to sensor_conc directly skips the averaging.
         /// </summary>
-        private List<double> sensor_conc_median_4 = new List<double>();
-        private List<double> sensor_conc_median_16 = new List<double>();
-        private List<double> sensor_conc_median_64 = new List<double>();
-        private List<double> sensor_conc_median_256 = new List<double>();
-        private List<double> sensor_conc_median_1024 = new List<double>();
-        private List<double> sensor_conc_median_4096 = new List<double>();
+        private List<double> sensor_conc_mean_4 = new List<double>();
+        private List<double> sensor_conc_mean_16 = new List<double>();
+        private List<double> sensor_conc_mean_64 = new List<double>();
+        private List<double> sensor_conc_mean_256 = new List<double>();
+        private List<double> sensor_conc_mean_1024 = new List<double>();
+        private List<double> sensor_conc_mean_4096 = new List<double>();
 
 
         public void add_sensor_conc(double conc)
@@ -618,59 +617,59 @@ namespace prinoRo._0600_classes
                     temp = temp + sensor_conc[(sensor_conc.Count - 1) - i];
                 }
                 temp = temp / 4;
-                sensor_conc_median_4.Add(temp);
+                sensor_conc_mean_4.Add(temp);
 
                 // Each level fills only when the one below reaches a multiple of four, so a level
                 // holds at most a quarter of the entries of the level below.
-                if (this.sensor_conc_median_4.Count >= 4 && (this.sensor_conc_median_4.Count % 4) == 0)
+                if (this.sensor_conc_mean_4.Count >= 4 && (this.sensor_conc_mean_4.Count % 4) == 0)
                 {
                     temp = 0;
                     for (int x = 0; x < 4; x++)
                     {
-                        temp = temp + sensor_conc_median_4[(sensor_conc_median_4.Count - 1) - x];
+                        temp = temp + sensor_conc_mean_4[(sensor_conc_mean_4.Count - 1) - x];
                     }
                     temp = temp / 4;
-                    sensor_conc_median_16.Add(temp);
+                    sensor_conc_mean_16.Add(temp);
 
-                    if ((this.sensor_conc_median_16.Count >= 4) && ((this.sensor_conc_median_16.Count % 4) == 0))
+                    if ((this.sensor_conc_mean_16.Count >= 4) && ((this.sensor_conc_mean_16.Count % 4) == 0))
                     {
                         temp = 0;
                         for (int x = 0; x < 4; x++)
                         {
-                            temp = temp + this.sensor_conc_median_16[(this.sensor_conc_median_16.Count - 1) - x];
+                            temp = temp + this.sensor_conc_mean_16[(this.sensor_conc_mean_16.Count - 1) - x];
                         }
                         temp = temp / 4;
-                        sensor_conc_median_64.Add(temp);
+                        sensor_conc_mean_64.Add(temp);
 
-                        if (sensor_conc_median_64.Count >= 4 && (sensor_conc_median_64.Count % 4) == 0)
+                        if (sensor_conc_mean_64.Count >= 4 && (sensor_conc_mean_64.Count % 4) == 0)
                         {
                             temp = 0;
                             for (int x = 0; x < 4; x++)
                             {
-                                temp = temp + sensor_conc_median_64[(sensor_conc_median_64.Count - 1) - x];
+                                temp = temp + sensor_conc_mean_64[(sensor_conc_mean_64.Count - 1) - x];
                             }
                             temp = temp / 4;
-                            sensor_conc_median_256.Add(temp);
+                            sensor_conc_mean_256.Add(temp);
 
-                            if (sensor_conc_median_256.Count >= 4 && (sensor_conc_median_256.Count % 4) == 0)
+                            if (sensor_conc_mean_256.Count >= 4 && (sensor_conc_mean_256.Count % 4) == 0)
                             {
                                 temp = 0;
                                 for (int x = 0; x < 4; x++)
                                 {
-                                    temp = temp + sensor_conc_median_256[(sensor_conc_median_256.Count - 1) - x];
+                                    temp = temp + sensor_conc_mean_256[(sensor_conc_mean_256.Count - 1) - x];
                                 }
                                 temp = temp / 4;
-                                sensor_conc_median_1024.Add(temp);
+                                sensor_conc_mean_1024.Add(temp);
 
-                                if (sensor_conc_median_1024.Count >= 4 && (sensor_conc_median_1024.Count % 4) == 0)
+                                if (sensor_conc_mean_1024.Count >= 4 && (sensor_conc_mean_1024.Count % 4) == 0)
                                 {
                                     temp = 0;
                                     for (int x = 0; x < 4; x++)
                                     {
-                                        temp = temp + sensor_conc_median_1024[(sensor_conc_median_1024.Count - 1) - x];
+                                        temp = temp + sensor_conc_mean_1024[(sensor_conc_mean_1024.Count - 1) - x];
                                     }
                                     temp = temp / 4;
-                                    sensor_conc_median_4096.Add(temp);
+                                    sensor_conc_mean_4096.Add(temp);
                                 }
                             }
                         }
@@ -689,31 +688,31 @@ namespace prinoRo._0600_classes
             // Returns the coarsest level that already holds at least count entries, so a long run
             // is shown with fewer, more averaged points. With count 100 and 500 raw samples, the
             // 4-level has 125 entries and the 16-level 31, so the 4-level is returned.
-            if(sensor_conc_median_4096.Count >= count)
+            if(sensor_conc_mean_4096.Count >= count)
             {
                 // The live list is returned, not a copy, so later calls to add_sensor_conc change
                 // what the caller holds.
-                return sensor_conc_median_4096;
+                return sensor_conc_mean_4096;
             }
-            else if(sensor_conc_median_1024.Count >= count)
+            else if(sensor_conc_mean_1024.Count >= count)
             {
-                return sensor_conc_median_1024;
+                return sensor_conc_mean_1024;
             }
-            else if (sensor_conc_median_256.Count >= count)
+            else if (sensor_conc_mean_256.Count >= count)
             {
-                return sensor_conc_median_256;
+                return sensor_conc_mean_256;
             }
-            else if (sensor_conc_median_64.Count >= count)
+            else if (sensor_conc_mean_64.Count >= count)
             {
-                return sensor_conc_median_64;
+                return sensor_conc_mean_64;
             }
-            else if (sensor_conc_median_16.Count >= count)
+            else if (sensor_conc_mean_16.Count >= count)
             {
-                return sensor_conc_median_16;
+                return sensor_conc_mean_16;
             }
-            else if (sensor_conc_median_4.Count >= count)
+            else if (sensor_conc_mean_4.Count >= count)
             {
-                return sensor_conc_median_4;
+                return sensor_conc_mean_4;
             }
             // If no averaged level has enough entries yet, the raw list is returned. With count
             // zero or less, the 4096-level is always returned, even when it is empty.
